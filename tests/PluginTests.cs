@@ -11,7 +11,7 @@ namespace Tests
     public class PluginTests
     {
         [Fact]
-        public void BoardCallsReachTheHostAsMessagesOfTheImplementation()
+        public void BoardCallsReachTheHostFromTheImplementation()
         {
             Plugin plugin = new Plugin();
             List<object> senders = new List<object>();
@@ -30,7 +30,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MessagesWithoutHandlerAreDroppedAndListedInTheUserControl()
+        public void MessagesAreDroppedWithoutHandlerAndListed()
         {
             Plugin plugin = new Plugin();
             plugin.Connect("B2", BoardType.Hardware);

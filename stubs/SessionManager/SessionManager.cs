@@ -31,13 +31,13 @@ namespace torneTec.SessionManager
         }
     }
 
-    internal class InstallationSet : IInstallationSet
+    class InstallationSet : IInstallationSet
     {
         public string GUID { get; set; }
         public string RootDirectory { get; set; }
     }
 
-    internal class InstallationSetFile : ISessionManager
+    class InstallationSetFile : ISessionManager
     {
         public void Initialize()
         {
@@ -59,7 +59,7 @@ namespace torneTec.SessionManager.Initialization
     {
         public static void AddSessionManagerDirectory()
         {
-            AppDomain.CurrentDomain.AssemblyResolve += delegate (object sender, ResolveEventArgs args)
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
                 string path = Path.Combine(Directory, new AssemblyName(args.Name).Name + ".dll");
                 return File.Exists(path) ? Assembly.LoadFrom(path) : null;
